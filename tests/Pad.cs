@@ -36,7 +36,11 @@ namespace Tests
                 Application.Idle -= idle;
                 steps(dlg);
             };
+            // Closes a dialog that the steps left open, so that a failing test ends.
+            var watchdog = new Timer { Interval = 20000 };
+            watchdog.Tick += (sender, e) => Application.OpenForms.OfType<DlgCapture>().ToList().ForEach(f => f.Close());
             Application.Idle += idle;
+            watchdog.Start();
             try
             {
                 return showDialog();
@@ -44,6 +48,7 @@ namespace Tests
             finally
             {
                 Application.Idle -= idle;
+                watchdog.Dispose();
             }
         }
 

@@ -56,6 +56,7 @@ namespace ValreVel
             }
             set
             {
+                compressionMode = value;
                 sigPlusNET1.SetSigCompressionMode(value);
             }
         }
@@ -69,6 +70,7 @@ namespace ValreVel
             }
             set
             {
+                encryptionMode = value;
                 sigPlusNET1.SetEncryptionMode(value);
 
             }
@@ -83,6 +85,7 @@ namespace ValreVel
             }
             set
             {
+                imagePenWidth = value;
                 sigPlusNET1.SetImagePenWidth(value);
                 sigPlusNET1.SetDisplayPenWidth(value);
             }
@@ -523,7 +526,7 @@ namespace ValreVel
                     sigPlusNET1.SetImageFileFormat(0);
                     sigPlusNET1.SetImageXSize(xSize);
                     sigPlusNET1.SetImageYSize(ySize);
-                    // Uses the penWidth given to the constructor.
+                    // Uses the penWidth given to the constructor, or the one set since.
                     sigPlusNET1.SetImagePenWidth(this.ImagePenWidth);
                     sigPlusNET1.SetJustifyMode(5); // (1 = none | 2 = UL | 3 = UC | 4 = UR | 5 = MUL | 6 = MUC | 7 = MUR | 8 = LL | 9 = LC | 10 = LR
 
