@@ -169,47 +169,77 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe int _atexit_m(delegate*<void> function)
     {
-        if (cpx == null)
+        if (cpy == 0UL)
         {
             return -1;
         }
-        var begin = (delegate*<void>*)DecodePointer(cpx);
-        var end = (delegate*<void>*)DecodePointer(cqb);
+        var begin = (void**)DecodePointer(cpx);
+        var end = (void**)DecodePointer(cqb);
         if ((ulong)(end - begin) >= cpy)
         {
             return -1;
         }
-        *end = (delegate*<void>)EncodePointer(function);
+        *end = EncodePointer(function);
         cqb = (delegate*<void>*)EncodePointer(end + 1);
         return 0;
     }
 
-    [SecurityCritical]
-    internal static unsafe void _exit_callback() => RunExitList(ref cpx, ref cqb);
-
-    [SecurityCritical]
-    internal static unsafe void _app_exit_callback() => RunExitList(ref __onexitbegin_app_domain, ref __onexitend_app_domain);
-
     /// <summary>
-    /// Calls the stored functions, last first, then frees the list; nothing when it was never set up.
+    /// Calls the functions stored by _atexit_m, last first, then frees the list; nothing when the
+    /// list was never set up (it has a capacity only once _initatexit_m has run).
     /// </summary>
     [SecurityCritical]
-    private static unsafe void RunExitList(ref delegate*<void>* encodedBegin, ref delegate*<void>* encodedEnd)
+    internal static void _exit_callback()
     {
-        if (encodedBegin == null)
+        if (cpy != 0UL)
         {
-            return;
+            RunModuleExitList();
+            cpy = 0UL;
         }
-        var begin = (delegate*<void>*)DecodePointer(encodedBegin);
-        var end = (delegate*<void>*)DecodePointer(encodedEnd);
+    }
+
+    /// <summary>
+    /// The same for the application domain's list.
+    /// </summary>
+    [SecurityCritical]
+    internal static void _app_exit_callback()
+    {
+        if (__exit_list_size_app_domain != 0UL)
+        {
+            RunAppDomainExitList();
+            __exit_list_size_app_domain = 0UL;
+        }
+    }
+
+    // The lists' pointer fields are read only in the two methods below, once a list exists: Mono
+    // cannot compile a method that reads a field typed as a pointer to function pointers.
+    [SecurityCritical]
+    private static unsafe void RunModuleExitList()
+    {
+        RunExitList(cpx, cqb);
+        cpx = null;
+        cqb = null;
+    }
+
+    [SecurityCritical]
+    private static unsafe void RunAppDomainExitList()
+    {
+        RunExitList(__onexitbegin_app_domain, __onexitend_app_domain);
+        __onexitbegin_app_domain = null;
+        __onexitend_app_domain = null;
+    }
+
+    [SecurityCritical]
+    private static unsafe void RunExitList(void* encodedBegin, void* encodedEnd)
+    {
+        var begin = (void**)DecodePointer(encodedBegin);
+        var end = (void**)DecodePointer(encodedEnd);
         while (--end >= begin)
         {
             var function = (delegate*<void>)DecodePointer(*end);
             function();
         }
         Marshal.FreeHGlobal(new IntPtr(begin));
-        encodedBegin = null;
-        encodedEnd = null;
     }
 
     [SecurityCritical]
