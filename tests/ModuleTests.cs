@@ -66,6 +66,7 @@ namespace Tests
             Assert.Equal(ArithmeticOverflow, Module1.AddUInt64(&u64, ulong.MaxValue, 1));
             Assert.Equal(ArithmeticOverflow, Module1.MultiplyUInt64(&u64, 1UL << 32, 1UL << 32));
             Assert.Equal(ArithmeticOverflow, Module1.AddInt32(&i32, int.MaxValue, 1));
+            Assert.Equal(ArithmeticOverflow, Module1.AddInt32(&i32, int.MinValue, -1));
             Assert.Equal((7u, 7ul, 7), (u32, u64, i32));
         }
 
@@ -87,6 +88,8 @@ namespace Tests
             Assert.Equal(1UL << 63, u64);
             Assert.Equal(0, Module1.AddInt32(&i32, int.MaxValue - 1, 1));
             Assert.Equal(int.MaxValue, i32);
+            Assert.Equal(0, Module1.AddInt32(&i32, -5, 3));
+            Assert.Equal(-2, i32);
         }
 
         [Fact]

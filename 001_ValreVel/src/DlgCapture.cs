@@ -489,8 +489,8 @@ namespace ValreVel
         }
         
         /// <summary>
-        /// Returns null when the string has no strokes or when any step throws; the exception is
-        /// dropped and LastError stays unset.
+        /// Returns null when the string has no strokes; an exception from any step is passed on
+        /// to the caller.
         /// </summary>
         public byte[] RenderSigFromString(string sigString)
         {
@@ -536,6 +536,7 @@ namespace ValreVel
 
                 if (sigImage != null)
                 {
+                    using (sigImage)
                     using (MemoryStream imageStream = new MemoryStream())
                     {
                         sigImage.Save(imageStream, System.Drawing.Imaging.ImageFormat.Bmp);
@@ -545,7 +546,8 @@ namespace ValreVel
             }
             catch (Exception)
             {
-                // whoopsie
+                // SPManager reports it through LastError.
+                throw;
             }
 
             return imageBytes; // ***NOTE: THIS RETURNS THE IMAGE WITHOUTH ADDING A BANNER ***

@@ -56,8 +56,8 @@ namespace ValreVel
         }
 
         /// <summary>
-        /// The file is not opened here; WriteBMP loads it on each call, and the sizes stay as
-        /// passed.
+        /// The file is not opened here; WriteBMP loads it on each call and releases it again, and
+        /// the sizes stay as passed.
         /// </summary>
         public LCDBitmap(int x, int y, int xs, int ys, string strBmp)
         {
@@ -134,15 +134,16 @@ namespace ValreVel
             // constructor rather than returning 0.
             if (m_strBMPLocation != "")
             {
-                System.Drawing.Bitmap LocalBMP = new System.Drawing.Bitmap(m_strBMPLocation);
-
-                if (sigplus.LCDSendGraphic(Dest, (byte)Mode, m_iX, m_iY, LocalBMP) == false)
+                using (System.Drawing.Bitmap LocalBMP = new System.Drawing.Bitmap(m_strBMPLocation))
                 {
-                    return 0;
-                }
-                else
-                {
-                    return 1;
+                    if (sigplus.LCDSendGraphic(Dest, (byte)Mode, m_iX, m_iY, LocalBMP) == false)
+                    {
+                        return 0;
+                    }
+                    else
+                    {
+                        return 1;
+                    }
                 }
             }
             else

@@ -131,7 +131,15 @@ namespace ValreVel
             _Capture.TabletMode = tabletMode;
             _Capture.ComPort = comPort;
 
-            image = _Capture.RenderSigFromString(sigString);
+            image = null;
+            try
+            {
+                image = _Capture.RenderSigFromString(sigString);
+            }
+            catch (Exception ex)
+            {
+                handleException(ex);
+            }
 
             return image;
         }

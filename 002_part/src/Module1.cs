@@ -2249,9 +2249,9 @@ internal partial class Module1
 
     internal static unsafe int AddInt32(int* ptResult, int tLeft, int tRight)
     {
-        // Only the upward overflow is checked. A negative tLeft or tRight can still wrap below
-        // int.MinValue undetected.
-        if (int.MaxValue - tLeft < tRight)
+        // Tests against the headroom on the side that tRight moves towards, so the check itself
+        // cannot wrap in either direction.
+        if (tRight > 0 ? int.MaxValue - tRight < tLeft : int.MinValue - tRight > tLeft)
         {
             return -2147024362;
         }
