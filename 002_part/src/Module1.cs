@@ -1355,7 +1355,7 @@ internal partial class Module1
 
     internal static unsafe long GetTime64(long* _Time) => _time64(_Time);
 
-    internal static unsafe void* @new(ulong __unnamed000, void* _Where, q.__clr_placement_new_t __unnamed002) => _Where;
+    internal static unsafe void* @new(ulong _Size, void* _Where, q.__clr_placement_new_t tag) => _Where;
 
     internal static unsafe AFX_MSGMAP* GetConfigMessageMap(DlgConfig* h) => cvy();
 
@@ -1495,7 +1495,7 @@ internal partial class Module1
 
     internal static int _AfxInitManaged() => 0;
 
-    internal static unsafe void* @new(ulong __unnamed000, void* _Where, i.__clr_placement_new_t __unnamed002) => _Where;
+    internal static unsafe void* @new(ulong _Size, void* _Where, i.__clr_placement_new_t tag) => _Where;
 
     /// <summary>
     /// Rotates left by n bits; n is expected to be 1..31. For example, RotateLeft(0x80000001, 1)
@@ -1591,7 +1591,7 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void* @new(ulong __unnamed000, void* _Where, g.__clr_placement_new_t __unnamed002) => _Where;
+    internal static unsafe void* @new(ulong _Size, void* _Where, g.__clr_placement_new_t tag) => _Where;
 
     internal static unsafe long GetTimeValue(ATL.CTime* h) => *(long*)h;
 
@@ -1740,7 +1740,7 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void* @new(ulong __unnamed000, void* _Where, k.__clr_placement_new_t __unnamed002) => _Where;
+    internal static unsafe void* @new(ulong _Size, void* _Where, k.__clr_placement_new_t tag) => _Where;
 
     internal static unsafe void DestroySigPlus(CSigPlus* h) => DestroyWnd((CWnd*)h);
 
@@ -2018,7 +2018,7 @@ internal partial class Module1
 
     internal static unsafe ATL.IAtlStringMgr* GetStringManager() => AfxGetStringManager();
 
-    internal static unsafe void* @new(ulong __unnamed000, void* _Where, f.__clr_placement_new_t __unnamed002) => _Where;
+    internal static unsafe void* @new(ulong _Size, void* _Where, f.__clr_placement_new_t tag) => _Where;
 
     internal static unsafe void DestroySigSign(CSigSign* h) => DestroyWnd((CWnd*)h);
 
