@@ -88,7 +88,7 @@ namespace ValreVel
             }
             else
             {
-                sigplus.KeyPadAddHotSpot((short)index, (short)coords, (short)m_iX, (short)(m_iY + (int)5), (short)m_iXSize, (short)m_iYSize);
+                sigplus.KeyPadAddHotSpot((short)index, (short)coords, (short)m_iX, (short)(m_iY + 5), (short)m_iXSize, (short)m_iYSize);
             }
         }
 

@@ -1181,7 +1181,7 @@ internal partial class Module1
         while (29997 <= num);
 
         // The result always lies in 0..9998. For example, a draw of 29996 gives 9998.
-        return (int)((uint)num / 3U);
+        return num / 3;
     }
 
     internal static unsafe int GetLogFilePath(PluginLogger* h, char** path) => 0;
@@ -1275,8 +1275,7 @@ internal partial class Module1
     internal static unsafe sbyte* AllocateForCapacity(NativeStd.fi* _Al, ulong* _Capacity)
     {
         *_Capacity += 1UL;
-        ulong count = *_Capacity;
-        sbyte* result = AllocateChars(_Al, count);
+        sbyte* result = AllocateChars(_Al, *_Capacity);
         *_Capacity -= 1UL;
         return result;
     }
@@ -2501,8 +2500,7 @@ internal partial class Module1
     {
         // The message slot holds a GCHandle set up by AllocateHandler. It must not be read after
         // FreeHandler.
-        var address = new IntPtr(*(void**)h);
-        var gcHandle = (GCHandle)address;
+        var gcHandle = (GCHandle)new IntPtr(*(void**)h);
         return (string)gcHandle.Target;
     }
 
@@ -2510,8 +2508,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe ManagedMessageHandle* SetHandlerMessage(ManagedMessageHandle* h, string t)
     {
-        var address = new IntPtr(*(void**)h);
-        var gcHandle = (GCHandle)address;
+        var gcHandle = (GCHandle)new IntPtr(*(void**)h);
         gcHandle.Target = t;
         return h;
     }
@@ -2520,8 +2517,7 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe void FreeHandler(ManagedMessageHandle* h)
     {
-        var address = new IntPtr(*(void**)h);
-        var gcHandle = (GCHandle)address;
+        var gcHandle = (GCHandle)new IntPtr(*(void**)h);
         gcHandle.Free();
         *(void**)h = null;
     }
@@ -2541,8 +2537,7 @@ internal partial class Module1
     {
         if (valueHandle != null)
         {
-            var address = new IntPtr(valueHandle);
-            return (ValueType)GCHandle.FromIntPtr(address);
+            return GCHandle.FromIntPtr(new IntPtr(valueHandle));
         }
         return null;
     }
@@ -2644,14 +2639,12 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe int _initatexit_m()
     {
-        var flag = true;
         var result = 0;
-        if (AcquireLockReference() == flag)
+        if (AcquireLockReference())
         {
             // 256 bytes holds 32 pointer-sized entries, which matches the size recorded below. The
             // list pointer is stored encoded and must be decoded before use.
-            var intPtr = Marshal.AllocHGlobal(256);
-            cpx = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+            cpx = (delegate*<void>*)EncodePointer(Marshal.AllocHGlobal(256).ToPointer());
             // Begin and end start equal, so the list is empty.
             cqb = cpx;
             cpy = 32UL;
@@ -2664,12 +2657,10 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe int _initatexit_app_domain()
     {
-        var flag = true;
         // Unlike _initatexit_m, this returns 1 even when the lock reference fails.
-        if (AcquireLockReference() == flag)
+        if (AcquireLockReference())
         {
-            var intPtr = Marshal.AllocHGlobal(256);
-            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(Marshal.AllocHGlobal(256).ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;
             __exit_list_size_app_domain = 32UL;
         }
