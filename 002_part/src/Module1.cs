@@ -1261,7 +1261,7 @@ internal partial class Module1
     /// This is the largest signed 64-bit value. It keeps lengths representable as a signed
     /// difference.
     /// </summary>
-    internal static unsafe ulong MaxStringSize(NativeStd.dq* h) => 9223372036854775807UL;
+    internal static unsafe ulong MaxStringSize(NativeStd.dq* h) => long.MaxValue;
 
     internal static unsafe ulong MaxAllocatorSize(NativeStd.fi* allocator) => ulong.MaxValue;
 
@@ -2056,7 +2056,7 @@ internal partial class Module1
         ulong product = (ulong)iLeft * iRight;
         // A result above 32 bits returns 0x80070216 (arithmetic overflow) and leaves the output
         // untouched.
-        if (product > 4294967295UL)
+        if (product > uint.MaxValue)
         {
             return -2147024362;
         }
