@@ -1,4 +1,4 @@
-// Opaque stand-ins for the native types that the plug-in's module (002_part) passes by pointer: MFC,
+// Opaque stand-ins for the native types that the plug-in's module (Plugin) passes by pointer: MFC,
 // ATL, the C++ library, Windows, the FileMaker plug-in SDK (fmx) and the classes of the module's own
 // native half. That native half is not part of this build; these structs only let Module1 compile,
 // and those whose memory the managed code reads hold exactly that field.
